@@ -1,0 +1,8 @@
+/// <summary>
+/// The two directions a fade can run: in or out.
+/// </summary>
+public enum FadeState
+{
+	FadeIn,
+	FadeOut
+}
