@@ -12,6 +12,7 @@ public class BonusPopupButton : MonoBehaviour
     public GameObject bonusPopup;
     public LevelSelector levelSelector;
     public Popup popUp;
+    public float bonusCoins;
 
     private int watchedTimes;
     private System.DateTime currentDate;
@@ -104,6 +105,23 @@ public class BonusPopupButton : MonoBehaviour
     }
 
     /// <summary>
+    /// Shows a rewarded ad; only a finished one pays the bonus coins and counts.
+    /// </summary>
+    public void WatchAdClicked()
+    {
+        Advertisement.Show("rewardedVideo", new ShowOptions { resultCallback = HandleShowResult });
+    }
+
+    private void HandleShowResult(ShowResult result)
+    {
+        if (result == ShowResult.Finished)
+        {
+            levelSelector.menuController.AddMoney(bonusCoins);
+            AddWatchedAmount();
+        }
+    }
+
+    /// <summary>
     /// Called when ad is finished.
     /// Count the watched ad, starts cooldown if its the first ad.
     /// </summary>
@@ -122,7 +140,7 @@ public class BonusPopupButton : MonoBehaviour
         else if (watchedTimes >= 10)
         {
             bonusButton.SetActive(false);
-            popUp.OpenPopUp("You got all the coins available today.\nTomorrow you can get more!\nGood luck", PopUpType.Warning);
+            popUp.OpenPopUp("You got all the coins available today.\nTomorrow you can get more!\nGood luck", PopUpType.Warning, 0, null);
         }
     }
     #endregion Methods

@@ -582,17 +582,17 @@ public class GameController : MonoBehaviour
             FindLineIcons(ref lineIcons, i);
 
             // Checks go from highest to lowest match, so each line scores only its best pattern.
-            if (MatchFinder.HasFiveOfAKind(lineIcons, out lIcon))
+            if (MatchFinder.HasFiveOfAKind(lineIcons, ref lIcon))
             {
                 iconWeight = Globals.iconsWeight[(int)System.Enum.Parse(typeof(IconType), lIcon)];
-                matchWeight = Globals.matchesTable[(int)MatchType.FiveOfAKind].matchWeight;
+                matchWeight = Globals.matchesTable[(int)MatchesTable.MatchType.FiveOfAKind].matchWeight;
             }
-            else if (MatchFinder.HasFourOfAKind(lineIcons, out lIcon))
+            else if (MatchFinder.HasFourOfAKind(lineIcons, ref lIcon))
             {
                 iconWeight = Globals.iconsWeight[(int)System.Enum.Parse(typeof(IconType), lIcon)];
-                matchWeight = Globals.matchesTable[(int)MatchType.FourOfAKind].matchWeight;
+                matchWeight = Globals.matchesTable[(int)MatchesTable.MatchType.FourOfAKind].matchWeight;
             }
-            else if (MatchFinder.HasFullHouse(lineIcons, out lIcon, out sIcon))
+            else if (MatchFinder.HasFullHouse(lineIcons, ref lIcon, ref sIcon))
             {               
                 // In a full house the icon seen three times sets the weight, whichever output it
                 // came back in.
@@ -604,25 +604,25 @@ public class GameController : MonoBehaviour
                 {
                     iconWeight = Globals.iconsWeight[(int)System.Enum.Parse(typeof(IconType), sIcon)];
                 }
-                matchWeight = Globals.matchesTable[(int)MatchType.FullHouse].matchWeight;
+                matchWeight = Globals.matchesTable[(int)MatchesTable.MatchType.FullHouse].matchWeight;
             }
-            else if (MatchFinder.HasTwoPairs(lineIcons, out lIcon, out sIcon))
+            else if (MatchFinder.HasTwoPairs(lineIcons, ref lIcon, ref sIcon))
             {               
                 float lWeight = Globals.iconsWeight[(int)System.Enum.Parse(typeof(IconType), lIcon)];
                 float sWeight = Globals.iconsWeight[(int)System.Enum.Parse(typeof(IconType), sIcon)];
                 // Two pairs score with the heavier of the two icons.
                 iconWeight = lWeight > sWeight ? lWeight : sWeight;
-                matchWeight = Globals.matchesTable[(int)MatchType.TwoPairs].matchWeight;
+                matchWeight = Globals.matchesTable[(int)MatchesTable.MatchType.TwoPairs].matchWeight;
             }
-            else if (MatchFinder.HasThreeOfAKind(lineIcons, out lIcon))
+            else if (MatchFinder.HasThreeOfAKind(lineIcons, ref lIcon))
             {
                 iconWeight = Globals.iconsWeight[(int)System.Enum.Parse(typeof(IconType), lIcon)];
-                matchWeight = Globals.matchesTable[(int)MatchType.ThreeOfAKind].matchWeight;
+                matchWeight = Globals.matchesTable[(int)MatchesTable.MatchType.ThreeOfAKind].matchWeight;
             }
-            else if (MatchFinder.HasPair(lineIcons, out lIcon))
+            else if (MatchFinder.HasPair(lineIcons, ref lIcon))
             {
                 iconWeight = Globals.iconsWeight[(int)System.Enum.Parse(typeof(IconType), lIcon)];
-                matchWeight = Globals.matchesTable[(int)MatchType.Pair].matchWeight;
+                matchWeight = Globals.matchesTable[(int)MatchesTable.MatchType.Pair].matchWeight;
             }
 
             // matchWeight is reset only after a hit, so it is 0 whenever the line before had no

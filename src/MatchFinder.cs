@@ -83,7 +83,7 @@ public class MatchFinder
 					else if (icons[i] == icon02) count2 = 2;
 				}
 			}
-			else if (count > 0) icon02 = icons[i];
+			else if (count > 0 && count2 == 0) icon02 = icons[i];
 		}
 		return count == 2 && count2 == 2;
 	}
@@ -94,9 +94,8 @@ public class MatchFinder
 		int count = 1;
 		for (int i = 1; i < icons.Count; i++)
 		{
-			// After a run reaches three, other icons no longer reset it; [B,A,A,A,C] passes, while
-			// a run of four ends at 4 and fails.
-			if (icons[i] == icon01) count++;
+			// After a run reaches three, nothing changes it; [B,A,A,A,C] and [A,A,A,B,A] pass.
+			if (icons[i] == icon01 && count < 3) count++;
 			else if (count < 3)
 			{
 				icon01 = icons[i];

@@ -201,7 +201,7 @@ public class Store : MonoBehaviour, IStoreListener
     {
         CloseStorePopUp();
 
-        if (sheetType == StoreSheets.Crystal)
+        if (sheetType == StoreSheets.BuySheet)
         {
             BuyProduct(productID);
         }
