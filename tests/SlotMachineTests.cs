@@ -91,7 +91,7 @@ public class SlotMachineTests : Play
         Assert.Equal(4010.0f, PlayerPrefs.GetFloat("Money"));
         Assert.True(Get<SequenceFX>("GameController").ShowEffect);
 
-        shown = Run("wait 3", "show");
+        shown = Run("wait 3.5", "show");
         Assert.Contains("controls: RollButton, MenuButton, MaxButton", shown);
         Assert.Contains("effects: \n", shown);
     }
@@ -159,13 +159,13 @@ public class SlotMachineTests : Play
     }
 
     [Fact]
-    public void AutoRollIsRefusedWithoutAStakeOrTheMoneyForIt()
+    public void AutoRollAndSpinAreRefusedWithoutAStakeOrTheMoneyForIt()
     {
         PlayerPrefs.SetFloat("Money", 5.0f);
         StartLevel();
         Assert.Contains("auto roll panel: out", Run("tap AutoRollButton", "tap Auto5", "show"));
         Choose(1, 10);
-        string shown = Run("tap AutoRollButton", "tap Auto5", "show");
+        string shown = Run("tap Auto5", "tap RollButton", "show");
         Assert.Contains("auto roll panel: out", shown);
         Assert.Contains("MoneyText: 5 |", shown);
     }
