@@ -11,12 +11,10 @@ namespace UnityEngine.Audio
 
     public class AudioMixer : Object
     {
-        public AudioMixerSnapshot[] snapshots { get; private set; }
         public float[] weights { get; private set; }
 
         public void TransitionToSnapshots(AudioMixerSnapshot[] snapshots, float[] weights, float timeToReach)
         {
-            this.snapshots = snapshots;
             this.weights = (float[])weights.Clone();
         }
     }

@@ -25,6 +25,7 @@ namespace UnityEngine
         {
             if (o is GameObject go)
             {
+                go.transform.parent = null;
                 foreach (GameObject each in go.SelfAndDescendants())
                 {
                     each.destroyed = true;
