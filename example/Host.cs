@@ -27,7 +27,8 @@ public static class Host
     }
 
     /// <summary>
-    /// Active, and not inside a closed submenu, which its animation keeps off the screen.
+    /// Active, with its own image (if any) on, and not inside a closed submenu, which its
+    /// animation keeps off the screen.
     /// </summary>
     static bool Visible(GameObject g)
     {
@@ -42,8 +43,7 @@ public static class Host
 
     static GameObject Find(string name)
     {
-        return Engine.objects.Find(g => g.name == name && Visible(g) && g.GetComponent<Selectable>() != null)
-            ?? Engine.objects.Find(g => g.name == name && Visible(g));
+        return Engine.objects.Find(g => g.name == name && Visible(g) && g.GetComponent<Selectable>() != null);
     }
 
     public static void Run(string line)
@@ -107,7 +107,7 @@ public static class Host
         }
     }
 
-    public static void Wait(float seconds)
+    static void Wait(float seconds)
     {
         for (int i = 0; i < Math.Round(seconds / frameTime) && !Application.quitting; i++) Engine.Frame(frameTime);
     }
@@ -141,7 +141,7 @@ public static class Host
         lines.Add("controls: " + string.Join(", ", Active<Selectable>().Select(s => s.name + (s is Toggle t ? (t.isOn ? " [x]" : " [ ]") : "") + (s is InputField f ? "=" + f.text : "") + (s.interactable ? "" : " (off)"))));
         lines.Add("popups: " + string.Join(", ", Engine.objects.Where(g => g.activeInHierarchy && g.name.EndsWith("Popup")).Select(g => g.name)));
         foreach (SoundButton sound in Active<SoundButton>()) lines.Add("sound button: " + sound.GetComponent<Image>().sprite?.name);
-        foreach (SceneFader fader in Active<SceneFader>().Where(f => f.fadeImage.enabled)) lines.Add("fade: " + fader.fadeImage.color.a.ToString("0.00"));
+        foreach (SceneFader fader in Active<SceneFader>()) lines.Add("fade: " + fader.fadeImage.color.a.ToString("0.00"));
         foreach (LevelCard card in Active<LevelCard>()) lines.Add("card " + card.levelName + ": x " + card.transform.position.x.ToString("0.00") + ", scale " + card.transform.localScale.x.ToString("0.00"));
         foreach (GameController game in Active<GameController>())
         {

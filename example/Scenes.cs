@@ -12,7 +12,7 @@ using UnityEngine.UI.Extensions;
 
 public static class Scenes
 {
-    public static readonly string[] levelNames = { "Level1", "Level2", "Level3" };
+    static readonly string[] levelNames = { "Level1", "Level2", "Level3" };
 
     public static void Register()
     {

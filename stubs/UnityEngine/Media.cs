@@ -10,9 +10,8 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public readonly List<string> triggers = new List<string>();
 
-        public void SetTrigger(string name) { triggers.Add(name); }
+        public void SetTrigger(string name) { }
         public void SetBool(string name, bool value) { bools[name] = value; }
     }
 
