@@ -62,20 +62,20 @@ public static class Host
                 }
                 string[] point = words.Length > 2 ? words[2].Split(' ') : null;
                 ICanvasRaycastFilter filter = target.GetComponent<ICanvasRaycastFilter>();
+                Action press = null;
                 if (point != null && filter != null && !filter.IsRaycastLocationValid(new Vector2(float.Parse(point[0], CultureInfo.InvariantCulture), float.Parse(point[1], CultureInfo.InvariantCulture)), null))
                 {
                     Console.WriteLine("The tap goes through " + words[1]);
                 }
                 else if (selectable is Button button)
                 {
-                    Engine.Call(button.onClick);
+                    press = button.onClick;
                 }
                 else if (selectable is Toggle toggle)
                 {
-                    toggle.isOn = !toggle.isOn;
-                    Engine.Call(() => toggle.onValueChanged(toggle.isOn));
+                    press = () => { toggle.isOn = !toggle.isOn; toggle.onValueChanged(toggle.isOn); };
                 }
-                Engine.Frame(frameTime);
+                Engine.Frame(frameTime, press);
                 break;
             case "type":
                 InputField field = target != null ? target.GetComponent<InputField>() : null;
@@ -85,8 +85,7 @@ public static class Host
                     break;
                 }
                 field.text = words.Length > 2 ? words[2] : string.Empty;
-                Engine.Call(() => field.onEndEdit(field.text));
-                Engine.Frame(frameTime);
+                Engine.Frame(frameTime, () => field.onEndEdit(field.text));
                 break;
             case "key":
                 Input.PressKey(Enum.Parse<KeyCode>(words[1], true));
@@ -142,7 +141,7 @@ public static class Host
         lines.Add("popups: " + string.Join(", ", Engine.objects.Where(g => g.activeInHierarchy && g.name.EndsWith("Popup")).Select(g => g.name)));
         foreach (SoundButton sound in Active<SoundButton>()) lines.Add("sound button: " + sound.GetComponent<Image>().sprite?.name);
         foreach (SceneFader fader in Active<SceneFader>()) lines.Add("fade: " + fader.fadeImage.color.a.ToString("0.00"));
-        foreach (LevelCard card in Active<LevelCard>()) lines.Add("card " + card.levelName + ": x " + card.transform.position.x.ToString("0.00") + ", scale " + card.transform.localScale.x.ToString("0.00"));
+        foreach (LevelCard card in Active<LevelCard>()) lines.Add("card " + card.levelName + ": x " + card.transform.position.x.ToString("0.00") + ", scale " + card.transform.localScale.x.ToString("0.00") + (Active<LevelSelector>().Any(s => s.unlockPanels.Any(p => p.activeSelf && p.transform.parent == card.transform)) ? ", locked" : ""));
         foreach (GameController game in Active<GameController>())
         {
             for (int row = 0; row < 3; row++)

@@ -105,10 +105,13 @@ public class BonusPopupButton : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows a rewarded ad; only a finished one pays the bonus coins and counts.
+    /// Closes the bonus popup and shows a rewarded ad; only a finished one pays the bonus coins and counts.
     /// </summary>
     public void WatchAdClicked()
     {
+        bonusPopup.SetActive(false);
+        levelSelector.ChangePopUpsState(false);
+
         Advertisement.Show("rewardedVideo", new ShowOptions { resultCallback = HandleShowResult });
     }
 

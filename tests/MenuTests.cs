@@ -25,7 +25,7 @@ public class MenuTests : Play
         Assert.DoesNotContain("fade: ", shown);
         Assert.Contains("Money: 1.234.567 | Crystals: 4", shown);
         Assert.True(PlayerPrefs.HasKey("Level0"));
-        Assert.Equal(new[] { false, true, false }, new[] { "Lock0", "Lock1", "Lock2" }.Select(n => Get<Transform>(n).gameObject.activeSelf));
+        Assert.Contains("card Level1: x 0.00, scale 1.20\ncard Level2: x 8.00, scale 1.00, locked\ncard Level3: x 16.00, scale 1.00\n", shown);
         Run("key Escape");
         Assert.True(Application.quitting);
     }
@@ -80,8 +80,9 @@ public class MenuTests : Play
         StartMenu();
         Run("swipe 800 200", "wait 2", "tap Card1", "tap UnlockCrystal");
         Run("swipe 800 200", "wait 2", "tap Card2", "tap UnlockMoney");
-        Assert.Contains("Money: 5.000 | Crystals: 0", Run("show"));
-        Assert.False(Get<Transform>("Lock1").gameObject.activeSelf || Get<Transform>("Lock2").gameObject.activeSelf);
+        string shown = Run("show");
+        Assert.Contains("Money: 5.000 | Crystals: 0", shown);
+        Assert.DoesNotContain("locked", shown);
         Host.Start("Menu");
         Assert.True(PlayerPrefs.HasKey("Level1") && PlayerPrefs.HasKey("Level2"));
         Assert.Equal(0, PlayerPrefs.GetInt("Crystals"));
@@ -97,7 +98,7 @@ public class MenuTests : Play
         string shown = Run("tap UnlockMoney", "show");
         Assert.Contains("PopupMessage: You don't have enough money.", shown);
         Assert.Contains("Money: 3.000 | Crystals: 0", shown);
-        Assert.True(Get<Transform>("Lock1").gameObject.activeSelf);
+        Assert.Contains("card Level2: x 0.00, scale 1.20, locked", shown);
     }
 
     [Fact]
@@ -138,11 +139,14 @@ public class MenuTests : Play
     {
         StartMenu();
         Assert.Contains("popups: BonusPopup", Run("tap BonusButton", "show"));
-        for (int i = 0; i < 10; i++) Run("tap WatchAd");
+        for (int i = 0; i < 10; i++) Run("tap BonusButton", "tap WatchAd");
         string shown = Run("show");
         Assert.Contains("Money: 8.000", shown);
         Assert.Contains("You got all the coins available today.", shown);
         Assert.DoesNotContain("BonusButton", shown);
+        Assert.DoesNotContain("WatchAd", shown);
+        Assert.Contains("Nothing to tap: WatchAd", Run("tap PopupClose", "tap WatchAd"));
+        Assert.Contains("Money: 8.000", Run("show"));
         Assert.Equal(10, PlayerPrefs.GetInt("WatchedTimes"));
 
         Assert.DoesNotContain("BonusButton", StartMenu());

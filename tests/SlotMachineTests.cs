@@ -223,9 +223,12 @@ public class SlotMachineTests : Play
     public void EscapeOpensTheOptionsPopup()
     {
         StartLevel();
-        string shown = Run("key Escape", "show");
+        SoundManager.ChangeAudioState(AudioStates.AudioOn);
+        string shown = Run("key Escape", "tap SoundButton", "show");
         Assert.Contains("popups: OptionsPopup", shown);
         Assert.Contains("SoundButton, OptionsClose", shown);
+        Assert.Contains("sound button: SoundOff", shown);
+        Assert.DoesNotContain("Exception", shown);
         Assert.Contains("popups: \n", Run("tap OptionsClose", "show"));
     }
 }

@@ -46,7 +46,11 @@ namespace UnityEngine
             }
         }
 
-        public static void Frame(float deltaTime)
+        /// <summary>
+        /// Runs one frame; the host's input, if any, reaches the scripts after Start and before Update,
+        /// as Unity's event system delivers it.
+        /// </summary>
+        public static void Frame(float deltaTime, Action input = null)
         {
             Time.deltaTime = deltaTime;
             Time.smoothDeltaTime = deltaTime;
@@ -67,6 +71,7 @@ namespace UnityEngine
                 b.started = true;
                 b.SendMessage("Start");
             }
+            if (input != null) Call(input);
             foreach (Behaviour b in running)
             {
                 if (b && b.enabled && b.gameObject.activeInHierarchy) b.SendMessage("Update");
