@@ -33,7 +33,7 @@ namespace UnityEngine
         /// <summary>
         /// Runs a script's call; what it throws is printed, as Unity's console does, and play goes on.
         /// </summary>
-        public static void Call(Action call)
+        internal static void Call(Action call)
         {
             try
             {
