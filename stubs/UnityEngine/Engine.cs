@@ -215,7 +215,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         private static Dictionary<string, object> values;
-        private static string file = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SlotMachine", "playerprefs.txt");
+        private static string file = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "SlotMachine", "playerprefs.txt");
 
         /// <summary>
         /// The file the keys live in; setting it reads them anew from there.
