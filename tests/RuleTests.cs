@@ -39,8 +39,12 @@ public class RuleTests
         Quicksort.Sort(values, 0, values.Length - 1);
         Assert.Equal(new[] { 1.0f, 1.0f, 2.0f, 3.0f, 3.0f, 3.0f }, values);
 
-        Transform[] rects = new[] { 300.0f, -150.0f, 300.0f, 0.0f }.Select(y => new GameObject("Rect").transform).ToArray();
-        for (int i = 0; i < rects.Length; i++) rects[i].localPosition = new Vector3(0.0f, new[] { 300.0f, -150.0f, 300.0f, 0.0f }[i]);
+        Transform[] rects = new[] { 300.0f, -150.0f, 300.0f, 0.0f }.Select(y =>
+        {
+            Transform rect = new GameObject("Rect").transform;
+            rect.localPosition = new Vector3(0.0f, y);
+            return rect;
+        }).ToArray();
         Quicksort.Sort(rects, 0, rects.Length - 1);
         Assert.Equal(new[] { -150.0f, 0.0f, 300.0f, 300.0f }, rects.Select(r => r.localPosition.y));
         foreach (Transform rect in rects) Object.Destroy(rect.gameObject);

@@ -154,7 +154,7 @@ public class SlotMachineTests : Play
 
         Run("tap AutoRollButton", "tap Auto5", "tap CancelAutoRoll");
         Assert.Contains("auto roll panel: out", Run("show"));
-        shown = WaitFor("controls: RollButton,");
+        WaitFor("controls: RollButton,");
         Assert.Contains("MoneyText: 3.606 |", Run("wait 2", "show"));
     }
 

@@ -190,7 +190,7 @@ namespace UnityEngine
     public static class Application
     {
         /// <summary>
-        /// The machine's own; the host may set another.
+        /// The machine's own; a test may set another.
         /// </summary>
         public static RuntimePlatform platform = OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
 

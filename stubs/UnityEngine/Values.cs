@@ -32,7 +32,6 @@ namespace UnityEngine
         {
             return (float)System.Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
         }
-
     }
 
     public struct Vector3
