@@ -525,7 +525,8 @@ public class GameController : MonoBehaviour
                     txtAutoRollInfo.text = autoRollAmount + " auto spin";
                 }
 
-                // Pauses one second between auto spins; the UI stays locked until the run ends.
+                // Pauses one second between auto spins; the UI stays locked until the run ends or is
+                // cancelled.
                 Invoke("StartSpin", 1.0f);
 
                 return;
@@ -553,6 +554,13 @@ public class GameController : MonoBehaviour
         isAutoRoll = false;
         autoRollButton.enabled = true;
         autoRollCancelButton.enabled = false;
+
+        // Cancelled between two auto spins: the next spin is dropped and the UI unlocks.
+        if (IsInvoking("StartSpin"))
+        {
+            CancelInvoke("StartSpin");
+            RollFinishes();
+        }
     }
 
     //-- Calculate sequences ---------------------------------------------------

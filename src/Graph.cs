@@ -112,10 +112,10 @@ public class Graph : MonoBehaviour {
             return;
         }
 
+        mat.SetPass(0);
         // GL.LINES takes vertices in pairs, so each pair draws one segment between neighbouring
         // points.
         GL.Begin(GL.LINES);
-        mat.SetPass(0);
         GL.Color(lineColor);
         // Both graphs loop over linePosition's length; the budget array matches it because both
         // are filled from the same run count.

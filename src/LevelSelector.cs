@@ -103,7 +103,12 @@ public class LevelSelector : MonoBehaviour
 
     private void CheckInputs()
     {
-        if (Globals.isPopupOpen) return;
+        if (Globals.isPopupOpen)
+        {
+            // A drag that a popup interrupts is let go, so MovePanel no longer reads a lifted finger.
+            isPanelClicked = false;
+            return;
+        }
 
         if (Input.touchCount > 0)
         {
@@ -151,7 +156,7 @@ public class LevelSelector : MonoBehaviour
             lastXPos = actualXPos;
             actualXPos = Input.GetTouch(0).position.x;
 
-            velocity = new Vector2(deltaX / 2, myRectTransform.anchoredPosition.y);
+            velocity = new Vector2(deltaX / 2, 0f);
 
             SetCardScaleByDistance();
         }

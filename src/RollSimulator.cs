@@ -46,8 +46,8 @@ public class RollSimulator : MonoBehaviour {
     int actualIteration = 0;
     float actualPlayerMoney = 0;
     /// <summary>
-    /// Lines and bet from the last setter calls, restored when the affordable-bet search finds
-    /// nothing.
+    /// Lines and bet from the scene or the last setter calls, restored at the start of each run and
+    /// when the affordable-bet search finds nothing.
     /// </summary>
     int previousLines = 0;
     int previousBets = 0;
@@ -71,6 +71,8 @@ public class RollSimulator : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
+        previousLines = linesBet;
+        previousBets = bet;
         SetInitialPosition();
     }
 
@@ -98,6 +100,9 @@ public class RollSimulator : MonoBehaviour {
         moneyTimesWon = 0;
         moneyTimesLost = 0;
         actualIteration = 0;
+        // Each run starts from the chosen stake, also after a run lowered it to an affordable one.
+        linesBet = previousLines;
+        bet = previousBets;
 
         actualPlayerMoney = playerMoney;
         for (int i = 0; i < matchesDone.Length; i++) {

@@ -52,6 +52,20 @@ public class MenuTests : Play
         string shown = Run("wait 2", "show");
         Assert.Contains("card Level2: x 0.00, scale 1.20", shown);
         Assert.Contains("Card0 (off), Poster0 (off), Card1, Poster1, Card2 (off)", shown);
+
+        RectTransform panel = Get<RectTransform>("LevelPanel");
+        panel.anchoredPosition = new Vector2(panel.anchoredPosition.x, 100.0f);
+        Run("swipe 200 800", "wait 2");
+        Assert.Equal(new Vector2(0.0f, 100.0f), panel.anchoredPosition);
+
+        // A popup opens while a finger drags the panel, then the finger lifts.
+        Input.SetTouch(800.0f, 960.0f, TouchPhase.Began);
+        Engine.Frame(0.1f);
+        Input.SetTouch(600.0f, 960.0f, TouchPhase.Moved);
+        Engine.Frame(0.1f);
+        Run("tap StoreButton");
+        Input.SetTouch(600.0f, 960.0f, TouchPhase.Ended);
+        Assert.DoesNotContain("Exception", Run("wait 1"));
     }
 
     [Fact]

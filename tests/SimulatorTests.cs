@@ -52,6 +52,11 @@ public class SimulatorTests : Play
     {
         Assert.Contains("graph: 9 segments", StartSimulator("type RunsField 4", "tap MultiSimButton"));
         Assert.Contains("graph: 27 segments", Run("type RunsField x", "tap MultiSimButton", "show"));
+
+        ForceIcon(0);
+        for (int i = 1; i <= 6; i++) Run("type MatchWeight" + i + " 0");
+        // Each run lowers 3 × 10 to 9 × 1 for its last spin; the next run starts again from 3 × 10.
+        Assert.Contains("Caixa final: 1 |", Run("type LinesField 3", "type BetField 10", "type BudgetField 100", "type IterationsField 4", "tap LimitToggle", "tap MaxBetToggle", "type RunsField 2", "tap MultiSimButton", "show"));
     }
 
     [Fact]

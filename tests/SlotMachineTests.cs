@@ -156,6 +156,12 @@ public class SlotMachineTests : Play
         Assert.Contains("auto roll panel: out", Run("show"));
         WaitFor("controls: RollButton,");
         Assert.Contains("MoneyText: 3.606 |", Run("wait 2", "show"));
+
+        Run("tap AutoRollButton", "tap Auto5");
+        WaitFor("4 auto spins");
+        shown = Run("tap CancelAutoRoll", "wait 2", "show");
+        Assert.Contains("MoneyText: 3.707 |", shown);
+        Assert.Contains("controls: RollButton, MenuButton, MaxButton", shown);
     }
 
     [Fact]

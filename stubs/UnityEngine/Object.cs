@@ -185,6 +185,16 @@ namespace UnityEngine
             Engine.invokes.Add(new Engine.Pending { owner = this, message = methodName, due = Time.time + time });
         }
 
+        public bool IsInvoking(string methodName)
+        {
+            return Engine.invokes.Exists(i => i.owner == this && i.message == methodName);
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            Engine.invokes.RemoveAll(i => i.owner == this && i.message == methodName);
+        }
+
         public void StartCoroutine(System.Collections.IEnumerator routine)
         {
             Engine.Step(new Engine.Pending { owner = this, routine = routine });
