@@ -67,8 +67,6 @@ public class RollSimulator : MonoBehaviour {
     float incomeProgression = 0.5f;
     float incomeWeightPerLine = 12f;
 
-    static Dictionary<string, int> bb;
-
     // Use this for initialization
     void Start() {
         previousLines = linesBet;
@@ -114,22 +112,21 @@ public class RollSimulator : MonoBehaviour {
     }
 
     /// <summary>
-    /// Parses the run count from the field; isParsable is set only when parsing throws, and in that
-    /// case 10 runs are used.
+    /// Parses the run count from the field; when parsing throws, 10 runs are used.
     /// </summary>
     public void MultiSimulation(InputField amount)
     {
         int totalSimulations = 10;
-        bool isParsable = false;
+        bool parseFailed = false;
         try
         {
             int.Parse(amount.text);
         }
         catch (System.Exception)
         {
-            isParsable = true;
+            parseFailed = true;
         }
-        if (!isParsable)
+        if (!parseFailed)
         {
             totalSimulations = int.Parse(amount.text);
         }
@@ -280,37 +277,37 @@ public class RollSimulator : MonoBehaviour {
             // scores at most one match type.
             if (MatchFinder.HasFiveOfAKind(myList, ref icon01))
             {
-                icon01_weight = Globals.iconsWeight[(int)(IconType)System.Enum.Parse(typeof(IconType), icon01)];
+                icon01_weight = Globals.iconsWeight[(int)System.Enum.Parse(typeof(IconType), icon01)];
                 matchWeight = Globals.matchesTable[5].matchWeight;
                 matchesDone[5]++;
             } else if (MatchFinder.HasFourOfAKind(myList, ref icon01)) {
-                icon01_weight = Globals.iconsWeight[(int)(IconType)System.Enum.Parse(typeof(IconType), icon01)];
+                icon01_weight = Globals.iconsWeight[(int)System.Enum.Parse(typeof(IconType), icon01)];
                 matchWeight = Globals.matchesTable[4].matchWeight;
                 matchesDone[4]++;
             } else if (MatchFinder.HasFullHouse(myList, ref icon01, ref icon02)){
                 // A full house pays with the weight of the icon that appears more than twice.
                 if(myList.FindAll(x => x == icon01).Count > 2)
                 {
-                    icon01_weight = Globals.iconsWeight[(int)(IconType)System.Enum.Parse(typeof(IconType), icon01)];
+                    icon01_weight = Globals.iconsWeight[(int)System.Enum.Parse(typeof(IconType), icon01)];
                 }
                 else {
-                    icon01_weight = Globals.iconsWeight[(int)(IconType)System.Enum.Parse(typeof(IconType), icon02)];
+                    icon01_weight = Globals.iconsWeight[(int)System.Enum.Parse(typeof(IconType), icon02)];
                 }
                 matchWeight = Globals.matchesTable[3].matchWeight;
                 matchesDone[3]++;
             } else if (MatchFinder.HasTwoPairs(myList, ref icon01, ref icon02)) {
-                icon01_weight = Globals.iconsWeight[(int)(IconType)System.Enum.Parse(typeof(IconType), icon01)];
-                icon02_weight = Globals.iconsWeight[(int)(IconType)System.Enum.Parse(typeof(IconType), icon02)];
+                icon01_weight = Globals.iconsWeight[(int)System.Enum.Parse(typeof(IconType), icon01)];
+                icon02_weight = Globals.iconsWeight[(int)System.Enum.Parse(typeof(IconType), icon02)];
                 // Two pairs pay with the heavier of the two icon weights.
                 icon01_weight = (icon01_weight > icon02_weight) ? icon01_weight : icon02_weight;
                 matchWeight = Globals.matchesTable[2].matchWeight;
                 matchesDone[2]++;
             } else if (MatchFinder.HasThreeOfAKind(myList, ref icon01)) {
-                icon01_weight = Globals.iconsWeight[(int)(IconType)System.Enum.Parse(typeof(IconType), icon01)];
+                icon01_weight = Globals.iconsWeight[(int)System.Enum.Parse(typeof(IconType), icon01)];
                 matchWeight = Globals.matchesTable[1].matchWeight;
                 matchesDone[1]++;
             } else if (MatchFinder.HasPair(myList, ref icon01)) {
-                icon01_weight = Globals.iconsWeight[(int)(IconType)System.Enum.Parse(typeof(IconType), icon01)];
+                icon01_weight = Globals.iconsWeight[(int)System.Enum.Parse(typeof(IconType), icon01)];
                 matchWeight = Globals.matchesTable[0].matchWeight;
                 matchesDone[0]++;
             }
@@ -480,7 +477,7 @@ public class RollSimulator : MonoBehaviour {
         for (int i = 0; i < iconsSelected.Length; i++) {
             // Share of all picks, one per column per spin: 500 picks over 1000 spins and 5 columns
             // is 500 / 5000 = 10 %.
-            iconsChances += "Icone " + (i + 1) + ": " + Mathf.Round((float)(iconsSelected[i]) / (float)(actualIteration * columns.Length) * 100) + " %\n";
+            iconsChances += "Icone " + (i + 1) + ": " + Mathf.Round((float)iconsSelected[i] / (actualIteration * columns.Length) * 100) + " %\n";
         }
 
         txtOutput01.text = myOut;
