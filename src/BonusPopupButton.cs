@@ -42,7 +42,7 @@ public class BonusPopupButton : MonoBehaviour
 
             StartCoroutine(CooldownUpdate());
 
-            if (watchedTimes >= 10)
+            if (watchedTimes >= Globals.adWatchingRoundAmount)
             {
                 bonusButton.SetActive(false);
             }
@@ -59,8 +59,8 @@ public class BonusPopupButton : MonoBehaviour
             currentDate = System.DateTime.Now;
             System.TimeSpan timeDiff = currentDate.Subtract(oldDate);
 
-            // 86400 seconds is 24 hours from the first ad in the window.
-            float adCooldown = 86400.0f - (float)timeDiff.TotalSeconds;
+            // The window lasts a day from the first ad in it.
+            float adCooldown = Globals.adResetTime - (float)timeDiff.TotalSeconds;
 
             if (adCooldown <= 0.0f)
             {
@@ -140,7 +140,7 @@ public class BonusPopupButton : MonoBehaviour
 
             StartCoroutine(CooldownUpdate());
         }
-        else if (watchedTimes >= 10)
+        else if (watchedTimes >= Globals.adWatchingRoundAmount)
         {
             bonusButton.SetActive(false);
             popUp.OpenPopUp("You got all the coins available today.\nTomorrow you can get more!\nGood luck", PopUpType.Warning, 0, null);

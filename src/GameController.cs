@@ -400,7 +400,7 @@ public class GameController : MonoBehaviour
             }
 
             // Seconds every column spins before the stop chain begins.
-            spinTimer = 2.0f;
+            spinTimer = Globals.spinTime;
         }
         else if (isAutoRoll)
         {
@@ -527,7 +527,7 @@ public class GameController : MonoBehaviour
 
                 // Pauses one second between auto spins; the UI stays locked until the run ends or is
                 // cancelled.
-                Invoke("StartSpin", 1.0f);
+                Invoke("StartSpin", Globals.timeBetweenAutoRoll);
 
                 return;
             }
@@ -580,7 +580,7 @@ public class GameController : MonoBehaviour
 
         // Scales payouts by line count so more lines pay less per line. Example: 1 line gives 3 ×
         // 8.5 = 25.5; 10 lines give 0.3 × 13 = 3.9.
-        totalWeight = (3.0f / linesBet) * (8.0f + (linesBet * 0.5f)); 
+        totalWeight = (Globals.incomeWeightPerLine / linesBet) * (Globals.incomeBalancing + (linesBet * Globals.incomeProgression));
 
         playerIncome = 0.0f;
         linesMatched.Clear();
@@ -774,7 +774,7 @@ public class GameController : MonoBehaviour
     {
         float currentBarFill = crystalBar.fillAmount;
         // The bar is full after 250 rolls; e.g. 100 rolls gives a fill of 0.4.
-        float newCrystalBarFill = totalRollsAmount / 250.0f;
+        float newCrystalBarFill = (float)totalRollsAmount / Globals.rollsToReceiveCrystal;
 
         if (newCrystalBarFill < 1.0f)
         {

@@ -34,7 +34,7 @@ public class SlotColumn : MonoBehaviour
 		{
 			for (int i = 0; i < iconsRects.Length; i++)
 			{
-				iconsRects[i].localPosition = new Vector2(iconsRects[i].localPosition.x, iconsRects[i].localPosition.y - 30);
+				iconsRects[i].localPosition = new Vector2(iconsRects[i].localPosition.x, iconsRects[i].localPosition.y - Globals.maxSpinSpeed);
 				if (iconsRects[i].localPosition.y < -280)
 				{
 					// A wrapped rect goes 150 above its predecessor, with index 0 using index 9,
