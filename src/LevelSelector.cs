@@ -52,13 +52,12 @@ public class LevelSelector : MonoBehaviour
 
         myRectTransform = GetComponent<RectTransform>();
 
-        List<LevelCard> levelButtonsList = new List<LevelCard>(GetComponentsInChildren<LevelCard>());
-        levelCardButtons = levelButtonsList.ToArray();
+        levelCardButtons = GetComponentsInChildren<LevelCard>();
         cardTransforms = new RectTransform[levelCardButtons.Length];
 
         for (int i = 0; i < levelCardButtons.Length; i++)
         {
-            cardTransforms[i] = levelButtonsList[i].GetComponent<RectTransform>();
+            cardTransforms[i] = levelCardButtons[i].GetComponent<RectTransform>();
         }
 
         SetCardScaleByDistance();
@@ -135,9 +134,9 @@ public class LevelSelector : MonoBehaviour
         }
         if (isPanelClicked && !move)
         {
-            float cachedData = Mathf.Abs(actualXPos - Input.mousePosition.x);
+            float dragDistance = Mathf.Abs(actualXPos - Input.mousePosition.x);
 
-            if (cachedData > 5f)
+            if (dragDistance > 5f)
             {
                 move = true;
             }

@@ -145,9 +145,9 @@ public class Store : MonoBehaviour, IStoreListener
         return PurchaseProcessingResult.Complete;
     }
 
-    public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
+    public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
     {
-        Debug.Log(string.Format("Purchase failed. /nProduct: {0}, Failure reason: {1}", i.definition, p));
+        Debug.Log(string.Format("Purchase failed. /nProduct: {0}, Failure reason: {1}", product.definition, failureReason));
     }
 
 
