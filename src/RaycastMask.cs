@@ -16,7 +16,7 @@ public class RaycastMask : MonoBehaviour, ICanvasRaycastFilter
         _sprite = _image.sprite;
         RectTransform _t = (RectTransform)transform;
         Vector2 localPoint;
-        RectTransformUtility.ScreenPointToLocalPointInRectangle((RectTransform)transform, sp, eventCamera, out localPoint);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(_t, sp, eventCamera, out localPoint);
 
         Vector2 pivotAsPercent = new Vector2(_t.pivot.x * _t.rect.width, _t.pivot.y * _t.rect.height);
         localPoint += pivotAsPercent;
